@@ -3,6 +3,38 @@
 namespace DrameRel {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
+		public partial class Id {
+			
+			public const int preview_view = 2131296592;
+			
+			public const int result_text = 2131296608;
+			
+			static Id()
+			{
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id()
+			{
+			}
+		}
+		
+		
+		public partial class Layout {
+			
+			public const int activity_main = 2131492892;
+			
+			static Layout()
+			{
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout()
+			{
+			}
+		}
+		
+		
 		public partial class Styleable {
 			
 			public static int[] ActionBar;

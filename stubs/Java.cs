@@ -1,11 +1,30 @@
 // Stand-in for the Java types of the Xamarin.Android binding (Mono.Android) that the app calls: the
-// base object and a byte buffer. Called members only.
+// base object, a runnable, a byte buffer and the executors. Called members only.
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 
 namespace Java.Lang
 {
     public class Object
     {
+    }
+
+    public interface IRunnable
+    {
+        void Run();
+    }
+
+    public class Runnable : Object, IRunnable
+    {
+        private readonly Action _handler;
+
+        public Runnable(Action handler)
+        {
+            _handler = handler;
+        }
+
+        public void Run() => _handler();
     }
 }
 
@@ -42,5 +61,41 @@ namespace Java.Nio
         }
 
         public ByteBuffer Rewind() => Position(0);
+    }
+}
+
+namespace Java.Util.Concurrent
+{
+    public interface IExecutor
+    {
+        void Execute(Java.Lang.IRunnable command);
+    }
+
+    public interface IExecutorService : IExecutor
+    {
+    }
+
+    public static class Executors
+    {
+        public static IExecutorService NewSingleThreadExecutor() => new SingleThreadExecutor();
+
+        /// <summary>
+        /// Runs the commands in turn on a thread of its own.
+        /// </summary>
+        private class SingleThreadExecutor : Java.Lang.Object, IExecutorService
+        {
+            private readonly BlockingCollection<Java.Lang.IRunnable> _commands = new BlockingCollection<Java.Lang.IRunnable>();
+
+            public SingleThreadExecutor()
+            {
+                new Thread(() =>
+                {
+                    foreach (Java.Lang.IRunnable command in _commands.GetConsumingEnumerable())
+                        command.Run();
+                }) { IsBackground = true }.Start();
+            }
+
+            public void Execute(Java.Lang.IRunnable command) => _commands.Add(command);
+        }
     }
 }

@@ -1,6 +1,11 @@
 // Stand-in for the Play Services Vision binding (Android.Gms.Vision) that the app calls: a frame keeps
-// the image data it was built from, for a detector to read. Called members only.
+// the image data it was built from, and the barcode detector hands on to ZXing.Net. Called members only.
+using Android.Content;
+using Android.Util;
 using Java.Nio;
+using ZXing;
+using ZXing.Common;
+using ZXing.QrCode;
 
 namespace Android.Gms.Vision
 {
@@ -47,6 +52,61 @@ namespace Android.Gms.Vision
             }
 
             public Frame Build() => new Frame(_data, _metadata);
+        }
+    }
+}
+
+namespace Android.Gms.Vision.Barcodes
+{
+    public enum BarcodeFormat
+    {
+        QrCode = 256
+    }
+
+    public class Barcode : Java.Lang.Object
+    {
+        internal Barcode(string rawValue)
+        {
+            RawValue = rawValue;
+        }
+
+        public string RawValue { get; }
+    }
+
+    public class BarcodeDetector : Java.Lang.Object
+    {
+        private BarcodeDetector()
+        {
+        }
+
+        /// <summary>
+        /// Decodes the frame's luminance with ZXing.Net's QR code reader.
+        /// </summary>
+        public SparseArray Detect(Frame frame)
+        {
+            Frame.Metadata metadata = frame.GetMetadata();
+            var luminance = new byte[frame.GrayscaleImageData.Remaining()];
+            frame.GrayscaleImageData.Get(luminance);
+            var source = new PlanarYUVLuminanceSource(luminance, metadata.Width, metadata.Height, 0, 0, metadata.Width, metadata.Height, false);
+            Result result = new QRCodeReader().decode(new BinaryBitmap(new HybridBinarizer(source)));
+            var barcodes = new SparseArray();
+            if (result != null)
+                barcodes.Put(0, new Barcode(result.Text));
+            return barcodes;
+        }
+
+        /// <summary>
+        /// QR codes are the one format that this stand-in reads.
+        /// </summary>
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Context context)
+            {
+            }
+
+            public Builder SetBarcodeFormats(BarcodeFormat format) => this;
+
+            public BarcodeDetector Build() => new BarcodeDetector();
         }
     }
 }
