@@ -12,6 +12,9 @@ using AndroidX.Camera.Lifecycle;
 using AndroidX.Camera.View;
 using AndroidX.Core.Content;
 using DrameRel.Analyzers;
+using DrameRel.Enums;
+using DrameRel.Models;
+using DrameRel.Parsers;
 using Google.Common.Util.Concurrent;
 using Java.Util.Concurrent;
 
@@ -71,8 +74,20 @@ namespace DrameRel
             SparseArray barcodes = _barcodeDetector.Detect(frame);
             if (barcodes.Size() == 0)
                 return;
-            string text = ((Barcode)barcodes.ValueAt(0)).RawValue;
-            RunOnUiThread(() => _resultText.Text = text);
+            string result = Describe(((Barcode)barcodes.ValueAt(0)).RawValue);
+            RunOnUiThread(() => _resultText.Text = result);
+        }
+
+        /// <summary>
+        /// The category of a decoded text, then the text, or for a Wi-Fi code its fields.
+        /// </summary>
+        private static string Describe(string text)
+        {
+            ScanResultType type = ScanResultParser.GetResultType(text);
+            if (type != ScanResultType.WIFI)
+                return $"{type}\n{text}";
+            WifiAccessPoint wifi = ScanResultParser.ParseWifi(text);
+            return $"{type}\nSSID: {wifi.Ssid}\nPassword: {wifi.Password}\nSecurity: {wifi.SecurityType}\nHidden: {wifi.IsHidden}";
         }
     }
 }

@@ -48,7 +48,14 @@ namespace DrameRel.Tests
         public void AFrameWithAQrCodeShowsItsTextAndOneWithoutShowsNothing()
         {
             Assert.Equal("", Run(new string[] { null }));
-            Assert.Equal("hello" + Environment.NewLine, Run("hello"));
+            Assert.Equal("PLAIN_TEXT\nhello" + Environment.NewLine, Run("hello"));
+        }
+
+        [Fact]
+        public void AFrameWithAWifiCodeShowsItsSsidAndPassword()
+        {
+            string screen = Run(@"WIFI:S:Caf\;e;T:WPA;P:secret;;");
+            Assert.Contains("SSID: Caf;e\nPassword: secret\n", screen);
         }
     }
 }
