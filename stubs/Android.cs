@@ -229,6 +229,14 @@ namespace Android.Util
     }
 }
 
+namespace Android.Graphics
+{
+    public enum ImageFormatType
+    {
+        Yv12 = 842094169
+    }
+}
+
 namespace Android.Media
 {
     public class Image : Java.Lang.Object

@@ -1,4 +1,5 @@
 using Android.Gms.Vision;
+using Android.Graphics;
 using AndroidX.Camera.Core;
 using Java.Nio;
 using Java.Lang;
@@ -22,7 +23,7 @@ namespace DrameRel.Analyzers
             buffer.Rewind();
             int width = imageProxy.Image.Width;
             int height = imageProxy.Image.Height;
-            Frame frame = new Frame.Builder().SetImageData(buffer, width, height, 842094169).Build();
+            Frame frame = new Frame.Builder().SetImageData(buffer, width, height, (int)ImageFormatType.Yv12).Build();
             _analyze(frame);
             // CameraX sends no further frames until this proxy is closed.
             imageProxy.Close();
